@@ -45,6 +45,19 @@ public class ExampleView : ProductionManagerAppBase
 		ExampleView view = new ExampleView();
 		view.Install(null, null);
 		view.Activate();
+		Timer timer = new Timer();
+		timer.Interval = 2000;
+		timer.Tick += new EventHandler(StartTask);
+		timer.Start();
 		Application.Run(view);
+	}
+
+	/// <summary>
+	/// Starts T_ROB1 on the controller once the view shows, so that its tab's icon changes
+	/// </summary>
+	private static void StartTask(object sender, EventArgs e)
+	{
+		((Timer)sender).Stop();
+		new Controller().Rapid.GetTask("T_ROB1").Running = true;
 	}
 }

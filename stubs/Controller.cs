@@ -1,4 +1,5 @@
-// Stand-in for the robot controller: one controller in memory, whose tasks the example and the tests set.
+// Stand-in for the robot controller: one controller in memory, whose tasks, their execution
+// state and their RAPID data the example and the tests set, as the controller would report them.
 using System;
 using System.Collections;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
@@ -31,26 +32,36 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
 
 	public class Rapid
 	{
-		private ArrayList _tasks = new ArrayList();
-
-		public ArrayList Tasks
-		{
-			get {return _tasks;}
-		}
+		public readonly ArrayList Tasks = new ArrayList();
 
 		public Task[] GetTasks()
 		{
-			return (Task[])_tasks.ToArray(typeof(Task));
+			return (Task[])Tasks.ToArray(typeof(Task));
+		}
+
+		public Task GetTask(string name)
+		{
+			foreach (Task task in Tasks)
+			{
+				if (task.Name == name)
+				{
+					return task;
+				}
+			}
+			return null;
 		}
 	}
 
-	/// <summary>
-	/// A task of the controller; each handle is the task itself, so Dispose has nothing to release
-	/// </summary>
+	// Each handle is the task itself: Dispose has nothing to release
 	public class Task : IDisposable
 	{
 		private string _name;
 		private TaskType _taskType;
+		private bool _running;
+		private Hashtable _rapidData = new Hashtable();
+
+		public event EventHandler ExecutionStatusChanged;
+		public event EventHandler RapidDataChanged;
 
 		public Task(string name, TaskType taskType)
 		{
@@ -66,6 +77,33 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
 		public TaskType TaskType
 		{
 			get {return _taskType;}
+		}
+
+		public bool Running
+		{
+			get {return _running;}
+			set
+			{
+				_running = value;
+				if (ExecutionStatusChanged != null)
+				{
+					ExecutionStatusChanged(this, EventArgs.Empty);
+				}
+			}
+		}
+
+		public object GetRapidData(string name)
+		{
+			return _rapidData[name];
+		}
+
+		public void SetRapidData(string name, object value)
+		{
+			_rapidData[name] = value;
+			if (RapidDataChanged != null)
+			{
+				RapidDataChanged(this, EventArgs.Empty);
+			}
 		}
 
 		public void Dispose()

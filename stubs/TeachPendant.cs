@@ -20,9 +20,6 @@ namespace DRAVEVIO.Robotics.Taf.Base
 
 	public class TafAssembly
 	{
-		/// <summary>
-		/// Loads an assembly from the application's folder
-		/// </summary>
 		public static Assembly Load(string fileName)
 		{
 			return Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName));
@@ -41,13 +38,7 @@ namespace DRAVEVIO.Robotics.Tps.Windows.Forms
 {
 	public class TpsForm : System.Windows.Forms.Form
 	{
-		private bool _titleBarVisible = true;
-
-		public bool TitleBarVisible
-		{
-			get {return _titleBarVisible;}
-			set {_titleBarVisible = value;}
-		}
+		public bool TitleBarVisible = true;
 	}
 
 	public class TabControl : System.Windows.Forms.TabControl
@@ -72,9 +63,7 @@ namespace DRAVEVIO.Robotics.Tps.Resources
 			_assembly = assembly;
 		}
 
-		/// <summary>
-		/// The image embedded in the assembly in the base name's namespace
-		/// </summary>
+		// The image embedded in the assembly in the base name's namespace
 		public Image GetImage(string name)
 		{
 			return Image.FromStream(_assembly.GetManifestResourceStream(_namespace + name));

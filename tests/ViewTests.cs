@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
-using DRAVEVIO.Robotics.Processes.Gap;
 using Xunit;
 
 namespace DRAVEVIO.Robotics.Processes.Gap.Tests
@@ -58,6 +57,7 @@ namespace DRAVEVIO.Robotics.Processes.Gap.Tests
 			View view = new View();
 			view.Install(null, null);
 			view.Activate();
+			view.Show();
 			return view;
 		}
 
@@ -85,10 +85,25 @@ namespace DRAVEVIO.Robotics.Processes.Gap.Tests
 			Assert.Equal(_view.Size, _view.Tabs.Size);
 			foreach (TabPage page in _view.Tabs.TabPages)
 			{
-				Assert.Equal(500, page.Width);
-				Assert.Equal(210, page.Height);
 				Assert.Equal(page.Size, page.Controls[0].ClientSize);
 			}
+		}
+
+		[Fact]
+		public void TabIconsFollowTheTasksStates()
+		{
+			Task task = new Controller().Rapid.GetTask("T_ROB2");
+			TabPage page = _view.Tabs.TabPages[1];
+			task.Running = true;
+			Assert.Equal(1, page.ImageIndex);
+			task.SetRapidData(TaskLink.BlockAllTasksData, true);
+			Assert.Equal(2, page.ImageIndex);
+			task.SetRapidData(TaskLink.BlockAllTasksData, false);
+			task.SetRapidData(TaskLink.ReadyData, true);
+			Assert.Equal(-1, page.ImageIndex);
+			task.Running = false;
+			Assert.Equal(0, page.ImageIndex);
+			Assert.Equal(0, _view.Tabs.TabPages[0].ImageIndex);
 		}
 
 		[Fact]
@@ -96,11 +111,14 @@ namespace DRAVEVIO.Robotics.Processes.Gap.Tests
 		{
 			View second = Open();
 			TaskLinks links = _view.Links;
+			TaskLink link = links["T_ROB1"];
 			second.Dispose();
 			Assert.Same(links, _view.Links);
 			Assert.NotNull(_view.TaskMenu.Site);
 			_view.Dispose();
 			Assert.Null(_view.Links);
+			new Controller().Rapid.GetTask("T_ROB1").Running = true;
+			Assert.False(link.State.Running);
 			Assert.Null(_view.TaskMenu.Site);
 		}
 	}

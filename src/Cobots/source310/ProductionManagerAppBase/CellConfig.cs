@@ -9,8 +9,6 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 	/// </summary>
 	public class CellConfig : IDisposable
 	{
-		public const string FileName = "GapCell.cfg";
-
 		public struct GapTaskNameMapping
 		{
 			public string common_name;
@@ -23,7 +21,7 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 
 		public CellConfig()
 		{
-			using (StreamReader reader = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FileName)))
+			using (StreamReader reader = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GapCell.cfg")))
 			{
 				string line;
 				while ((line = reader.ReadLine()) != null)

@@ -16,6 +16,7 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 		public void Add(TaskLink taskLink)
 		{
 			_links.Add(taskLink.TaskName, taskLink);
+			taskLink.StateChanged += new StateChangeHandler(taskLink_StateChanged);
 		}
 
 		public TaskLink this[string taskName]
@@ -33,6 +34,14 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 				taskLink.Dispose();
 			}
 			_links.Clear();
+		}
+
+		private void taskLink_StateChanged(TaskLink sender)
+		{
+			if (StateChanged != null)
+			{
+				StateChanged(sender);
+			}
 		}
 	}
 }
