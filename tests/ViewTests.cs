@@ -112,14 +112,17 @@ namespace DRAVEVIO.Robotics.Processes.Gap.Tests
 			View second = Open();
 			TaskLinks links = _view.Links;
 			TaskLink link = links["T_ROB1"];
-			second.Dispose();
-			Assert.Same(links, _view.Links);
-			Assert.NotNull(_view.TaskMenu.Site);
 			_view.Dispose();
-			Assert.Null(_view.Links);
-			new Controller().Rapid.GetTask("T_ROB1").Running = true;
-			Assert.False(link.State.Running);
-			Assert.Null(_view.TaskMenu.Site);
+			Assert.Same(links, second.Links);
+			Assert.NotNull(second.TaskMenu.Site);
+			Task task = new Controller().Rapid.GetTask("T_ROB1");
+			task.Running = true;
+			Assert.Equal(1, second.Tabs.TabPages[0].ImageIndex);
+			second.Dispose();
+			Assert.Null(second.Links);
+			task.Running = false;
+			Assert.True(link.State.Running);
+			Assert.Null(second.TaskMenu.Site);
 		}
 	}
 }

@@ -104,6 +104,7 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 						{
 							_tabControl.Dispose();
 							_tabControl = null;
+							_taskLinks.StateChanged -= new StateChangeHandler(_taskLinks_StateChanged);
 						}
 						#region Reference count
 						_referenceCtr = _referenceCtr - 1;
@@ -133,7 +134,6 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 						
 							if (_taskLinks != null)
 							{
-								_taskLinks.StateChanged -= new StateChangeHandler(_taskLinks_StateChanged);
 								_taskLinks.Dispose();
 								_taskLinks= null;
 							}
@@ -171,8 +171,8 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 			{
 				_taskLinks = new TaskLinks();
 				InitLinks();
-				_taskLinks.StateChanged += new StateChangeHandler(_taskLinks_StateChanged);
 			}
+			_taskLinks.StateChanged += new StateChangeHandler(_taskLinks_StateChanged);
 
 			// using TabControl as container control
 			_tabControl = new DRAVEVIO.Robotics.Tps.Windows.Forms.TabControl();
