@@ -224,7 +224,7 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 
 				myTabPageControl.Tag = taskLink.TaskName;
 				_tabControl.TabPages.Add(myTabPageControl);
-				UpdateTabPageIcon(_taskLinks[taskLink.TaskName]);
+				UpdateTabPageIcon(taskLink);
 			}
 			this.Controls.Add(_tabControl);
 			_tabControl.BringToFront();			
@@ -304,10 +304,8 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 				}
 			}
 		}
-		private void UpdateTabPageIcon(TaskLink sender)
+		private void UpdateTabPageIcon(TaskLink taskLink)
 		{
-			TaskLink taskLink = sender;
-
 			if(taskLink !=null)
 			{
 				foreach(DRAVEVIO.Robotics.Tps.Windows.Forms.TabPage myTabPage in _tabControl.TabPages)
