@@ -178,7 +178,7 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 			_tabControl = new DRAVEVIO.Robotics.Tps.Windows.Forms.TabControl();
 			_tabControl.Width = Width;
 			_tabControl.Height = Height;
-			_tabControl.SelectedIndexChanged += new EventHandler(_tabControl_Click);
+			_tabControl.SelectedIndexChanged += new EventHandler(_tabControl_SelectedIndexChanged);
             
 			if (_bmpBlocked == null)
 			{
@@ -192,12 +192,12 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 			{
 				_bmpBusy = new Bitmap(_tpsRM.GetImage("GapTaskBusy.gif"));
 			}
-			ImageList imgList0 = new ImageList();
-			imgList0.ImageSize = new Size(32, 32);
-			imgList0.Images.Add(_bmpStopped);
-			imgList0.Images.Add(_bmpBusy);
-			imgList0.Images.Add(_bmpBlocked);
-			_tabControl.ImageList = imgList0;
+			ImageList imageList = new ImageList();
+			imageList.ImageSize = new Size(32, 32);
+			imageList.Images.Add(_bmpStopped);
+			imageList.Images.Add(_bmpBusy);
+			imageList.Images.Add(_bmpBlocked);
+			_tabControl.ImageList = imageList;
 
 			foreach(string taskName in _cellConfig.GetSortedTaskNames)
 			{
@@ -258,7 +258,7 @@ namespace DRAVEVIO.Robotics.Processes.Gap
 			}
 		}
 
-		private void _tabControl_Click(object sender, EventArgs e)
+		private void _tabControl_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			try
 			{
